@@ -28,8 +28,7 @@ public class Generate : MonoBehaviour
     
 
     /// <summary>
-    /// Static, so it persists across scene reloads; cells not rewritten by generate keep their old
-    /// values.
+    /// Static, so it persists across scene reloads; generate clears it before each level.
     /// </summary>
     public static int[,] matrix = new int[100, 100];
     public static int worldSize = 5;
@@ -107,6 +106,7 @@ public class Generate : MonoBehaviour
     /// </summary>
     void generate(int x, int pipeNum)
     {
+        Array.Clear(matrix, 0, matrix.Length);
         Vector2 curr = new Vector2(0, 1);
         matrix[0, 0] = 7;
         matrix[x - 1, x - 1] = 8;
