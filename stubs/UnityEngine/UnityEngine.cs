@@ -21,17 +21,12 @@ namespace UnityEngine
             GameObject copy = new GameObject(original.name + "(Clone)");
             foreach (Component component in original.components.Where(c => !(c is Transform)))
             {
-                copy.Add((Component)component.Copy());
+                copy.Add(component.Copy());
             }
             copy.SetActive(original.activeSelf);
             copy.transform.SetPositionAndRotation(position, rotation);
             Engine.objects.Add(copy);
             return copy;
-        }
-
-        internal object Copy()
-        {
-            return MemberwiseClone();
         }
     }
 
@@ -82,6 +77,11 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
+        }
+
+        internal Component Copy()
+        {
+            return (Component)MemberwiseClone();
         }
     }
 
