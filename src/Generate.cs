@@ -290,9 +290,10 @@ public class Generate : MonoBehaviour
             }
 
             vis[0, worldSize - 1] = true;
-            // Starts from the cell next to the start corner, which the vis flag set just before
-            // keeps the search from re-entering.
-            dfs(0, worldSize-2);
+            // Starts from the cell below the start corner, if it opens up toward it; the vis flag
+            // set just before keeps the search from re-entering the corner.
+            if (matrix[0, worldSize - 2] == 5 || matrix[0, worldSize - 2] == 4 || matrix[0, worldSize - 2] == 1)
+                dfs(0, worldSize-2);
             // A visited end corner means the start is connected; the object names are not a
             // reliable guide to which shows win or loss.
             if(vis[worldSize-1, 0] == true)

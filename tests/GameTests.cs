@@ -132,6 +132,16 @@ public class GameTests
             (o.GetComponent<SpriteRenderer>().sprite.name, o.transform.turn)));
         Assert.True(Level().endGAme.activeSelf);
         Assert.False(Level().startGame.activeSelf);
+
+        // A new level whose tile below the valve opens away from it, onward along the path:
+        // 1 (up, down) as 3 (left, down), 4 (up, right) as 6 (right, down).
+        Engine.Click(-20, 20);
+        Solve();
+        Generate.matrix[0, 3] = Generate.matrix[0, 3] == 1 ? 3 : 6;
+        Engine.Click(0, 40);
+        Assert.StartsWith("pipe", At(0, 30).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.True(Level().endGAme.activeSelf);
+        Assert.False(Level().startGame.activeSelf);
     }
 
     [Fact]
