@@ -163,8 +163,7 @@ public class Generate : MonoBehaviour
                 if (matrix[i, j] == 0)
                 {
                     // RandomRange(1, 6) gives 1..5, so fill cells are never 6.
-                    int t = UnityEngine.Random.RandomRange(1, 6);
-                    matrix[i, j] = t;
+                    matrix[i, j] = UnityEngine.Random.RandomRange(1, 6);
                 }
 
             }
